@@ -31,7 +31,7 @@ namespace EventUfinal.Controllers
                                }).ToList();
                 if (details.FirstOrDefault() != null)
                 {
-                    Session["users_id"] = details.FirstOrDefault().users_id.ToString();
+                    Session["users_id"] = details.FirstOrDefault().users_id;
                     Session["email"] = details.FirstOrDefault().email.ToString();
                     return RedirectToAction("Index", "Welcome");
                 }

@@ -30,7 +30,7 @@ namespace EventUfinal.Controllers
             ViewBag.loggedIn = Session["users_id"];
             if (Session["users_id"] == null)
             {
-                return RedirectToAction("Login", "Home");
+                return RedirectToAction("Login", "Login");
             }
             // The session value is unboxed, so it must have been stored as an int; any other type
             // throws here.
@@ -63,7 +63,7 @@ namespace EventUfinal.Controllers
             ViewBag.loggedIn = Session["users_id"];
             if (Session["users_id"] == null)
             {
-                return RedirectToAction("Login", "Home");
+                return RedirectToAction("Login", "Login");
             }
             int id = (int)Session["users_id"];
 

@@ -14,7 +14,7 @@ namespace EventUfinal.Controllers
             // Any non-null session value counts as signed in; its type is not checked here.
             if (Session["users_id"] == null)
             {
-                return RedirectToAction("Login", "Home");
+                return RedirectToAction("Login", "Login");
             }
 
             return View();
