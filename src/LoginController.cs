@@ -1,5 +1,6 @@
 using EventUfinal.Models;
 using System.Linq;
+using System.Web.Helpers;
 using System.Web.Mvc;
 
 namespace EventUfinal.Controllers
@@ -22,13 +23,13 @@ namespace EventUfinal.Controllers
             if (ModelState.IsValid)
             {
                 var details = (from userlist in db.USERS
-                               where userlist.email == login.email && userlist.password == login.password
+                               where userlist.email == login.email
                                select new
                                {
                                    userlist.email,
                                    userlist.password,
                                    userlist.users_id
-                               }).ToList();
+                               }).ToList().Where(d => Crypto.VerifyHashedPassword(d.password, login.password ?? "")).ToList();
                 if (details.FirstOrDefault() != null)
                 {
                     Session["users_id"] = details.FirstOrDefault().users_id;

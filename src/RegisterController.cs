@@ -1,5 +1,6 @@
 using EventUfinal.Models;
 using System.Data.SqlClient;
+using System.Web.Helpers;
 using System.Web.Mvc;
 namespace EventUfinal.Controllers
 {
@@ -24,7 +25,7 @@ namespace EventUfinal.Controllers
                         new SqlParameter("lastname", register.lastname),
                         new SqlParameter("birthday", register.birthday),
                         new SqlParameter("email", register.email),
-                        new SqlParameter("password", register.password),
+                        new SqlParameter("password", Crypto.HashPassword(register.password ?? "")),
                         new SqlParameter("street", register.street));
                 return RedirectToAction("Login", "Login");
             }

@@ -50,6 +50,8 @@ namespace EventUfinal.Controllers
             }
             catch (Exception)
             {
+                ModelState.AddModelError("", "The profile could not be saved.");
+                return View(u);
             }
             // Clearing model state makes the returned view render without the posted values.
             ModelState.Clear();
@@ -77,6 +79,7 @@ namespace EventUfinal.Controllers
             }
             catch (Exception)
             {
+                ModelState.AddModelError("", "The profile could not be loaded.");
             }
             return View();
         }

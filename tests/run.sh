@@ -26,6 +26,7 @@ check "search" "1 results for \"GALLERY\".*Art Walk" "$(get /Search?query=GALLER
 check "empty search goes home" "8080/$" "$(get /Search?query=)"
 
 check "register" "/Login/Login$" "$(post /Register/Register "firstname=Ann&lastname=Lee&birthday=1990-05-01&email=$E&password=pw&street=Main")"
+check "password is stored hashed" "^.{60,}$" "$(PGPASSWORD=eventu psql -h 127.0.0.1 -U eventu eventu -tAc 'SELECT password FROM dbo."USERS" ORDER BY users_id DESC LIMIT 1')"
 post /Register/Register "firstname=Bob&lastname=Ray&birthday=1980-02-03&email=$F&password=pw2&street=Side" >/dev/null
 check "bad birthday sends the form back" "not valid for birthday" "$(post /Register/Register "birthday=x&email=x$E")"
 check "wrong password" "Invalid Credentials" "$(post /Login/Login "email=$E&password=pw2")"
